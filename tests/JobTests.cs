@@ -1,0 +1,122 @@
+using Xunit;
+
+namespace Ixlelin.Tests
+{
+    // One test a job of the panel, through UID02205BUI as the page runs it.
+    public class JobTests : PanelTest
+    {
+        [Fact]
+        public void OpenShowsTheFirstLineOfTheHeaderVoucherWithItsTotalsAndGrid()
+        {
+            string cPage = Page("");
+            Assert.Equal("D00000000001", Field(cPage, "Txt_ARVDTLM_AR_DT"));
+            Assert.Equal("Trade debtors", Field(cPage, "Txt_VARIABLE_ACC_NAME01"));
+            Assert.Equal("1000.00", Field(cPage, "Txt_VARIABLE_AR_DR_AMT"));
+            Assert.Equal("1000.00", Field(cPage, "Txt_VARIABLE_AR_CR_AMT"));
+            Assert.Equal("0.00", Field(cPage, "Txt_VARIABLE_DIFF_DET_AMT"));
+            Assert.Contains("<th>Exchange rate *</th>", cPage);
+            Assert.Contains("ZZPost('NEXT','VIEW')\">Next</button>", cPage);
+            Assert.Contains("name=\"Txt_Quick_Data\"", cPage);
+            Assert.Equal(new[] { "D00000000001", "D00000000002", "D00000000003" }, Grid(cPage));
+        }
+
+        [Fact]
+        public void BrowseMovesThroughTheVoucherLinesAndSaysWhereTheyEnd()
+        {
+            string cPage = Post(Page(""), "NEXT", "VIEW");
+            Assert.Equal("D00000000002", Field(cPage, "Txt_ARVDTLM_AR_DT"));
+            Assert.Equal("D00000000001", Field(Post(cPage, "PREV", "VIEW"), "Txt_ARVDTLM_AR_DT"));
+            cPage = Post(cPage, "LAST", "VIEW");
+            Assert.Equal("D00000000003", Field(cPage, "Txt_ARVDTLM_AR_DT"));
+            Assert.Contains("this is the last line", Messages(Post(cPage, "NEXT", "VIEW")));
+            cPage = Post(cPage, "FIRST", "VIEW");
+            Assert.Equal("D00000000001", Field(cPage, "Txt_ARVDTLM_AR_DT"));
+            Assert.Contains("this is the first line", Messages(Post(cPage, "PREV", "VIEW")));
+            Assert.Equal("D00000000001", Field(Post(Post(cPage, "LAST", "VIEW"), "CANCEL", "VIEW"), "Txt_ARVDTLM_AR_DT"));
+            Sql("DELETE FROM ARVDTLM WHERE AR_NO = 'AR0001'");
+            Assert.Contains("there are no lines", Messages(Post(cPage, "FIRST", "VIEW")));
+        }
+
+        [Fact]
+        public void LookupFindsALineByAnyColumnOrByTheChosenOneAndFiltersTheGrid()
+        {
+            string cPage = Post(Page(""), "LOOKUP", "VIEW", "Txt_Quick_Data=Sales");
+            Assert.Equal("D00000000002", Field(cPage, "Txt_ARVDTLM_AR_DT"));
+            Assert.Equal(new[] { "D00000000002" }, Grid(cPage));
+            Sql("UPDATE ZZSETTINGM SET SETTING_VALUE = 'NO' WHERE SETTING_CODE = 'ZZLOOKUP_ANY_COLUMN'");
+            cPage = Post(Page(""), "LOOKUP", "VIEW", "Txt_Quick_Field=ARVDTLM.ACC_CODE", "Txt_Quick_Data=2200");
+            Assert.Contains("<option value=\"ARVDTLM.ACC_CODE\" selected>Account</option>", cPage);
+            Assert.Equal("D00000000003", Field(cPage, "Txt_ARVDTLM_AR_DT"));
+            Assert.Equal(new[] { "D00000000003" }, Grid(cPage));
+        }
+
+        [Fact]
+        public void PickupShowsTheLineOfTheClickedGridRow()
+        {
+            string cPage = Page("");
+            string cKey = System.Text.RegularExpressions.Regex.Match(cPage, "ZZPost\\('PICKUP','VIEW','([^']*)'\\)\"><td>D00000000003").Groups[1].Value;
+            cPage = Post(cPage, "PICKUP", "VIEW", "ZZEventOpts=" + cKey);
+            Assert.Equal("D00000000003", Field(cPage, "Txt_ARVDTLM_AR_DT"));
+            Assert.Equal("Output tax", Field(cPage, "Txt_VARIABLE_ACC_NAME01"));
+        }
+
+        [Fact]
+        public void NewLineTakesTheDefaultsAndRefreshFillsRateAccountNameAndSign()
+        {
+            string cPage = Post(Page(""), "NEW", "ADDNEW", "Txt_ARVDTLM_CCY_CODE=", "Txt_ARVDTLM_XCHG_RATE=", "Txt_ARVDTLM_ACC_CODE=",
+                "Txt_ARVDTLM_SIGN_CODE=", "Txt_ARVDTLM_AR_CCY_AMT=", "Txt_ARVDTLM_AR_RMKS=");
+            Assert.Equal("ADDNEW", Field(cPage, "ZZVIEW_STATUS_CODE"));
+            Assert.Equal("HKD", Field(cPage, "Txt_ARVDTLM_CCY_CODE"));
+            Assert.Equal("1.00000", Field(cPage, "Txt_ARVDTLM_XCHG_RATE"));
+            Assert.Contains("name=\"Txt_ARVDTLM_CCY_CODE\" data-st=\"ADDNEW,UPDATE\" onblur=\"RefreshData(", cPage);
+            cPage = Post(cPage, "REFRESH", "ADDNEW", "Txt_ARVDTLM_CCY_CODE=USD", "Txt_ARVDTLM_ACC_CODE=4000");
+            Assert.Equal("USD", Field(cPage, "Txt_ARVDTLM_CCY_CODE"));
+            Assert.Equal("7.80000", Field(cPage, "Txt_ARVDTLM_XCHG_RATE"));
+            Assert.Equal("Sales", Field(cPage, "Txt_VARIABLE_ACC_NAME01"));
+            Assert.Equal("C", Field(cPage, "Txt_ARVDTLM_SIGN_CODE"));
+            Assert.Equal("1000.00", Field(cPage, "Txt_VARIABLE_AR_CR_AMT"));
+        }
+
+        [Fact]
+        public void AddNewSavesTheLineUnderTheNextSerialWithAmountsAndStamps()
+        {
+            string cPage = Post(Page(""), "NEW", "ADDNEW", "Txt_ARVDTLM_CCY_CODE=USD", "Txt_ARVDTLM_ACC_CODE=4000", "Txt_ARVDTLM_SIGN_CODE=C",
+                "Txt_ARVDTLM_AR_CCY_AMT=", "Txt_ARVDTLM_AR_RMKS=");
+            cPage = Post(cPage, "SAVE", "VIEW", "Txt_ARVDTLM_AR_CCY_AMT=10", "Txt_ARVDTLM_AR_RMKS=Freight");
+            Assert.Equal("", Messages(cPage));
+            Assert.Equal("D00000000006", Field(cPage, "Txt_ARVDTLM_AR_DT"));
+            Assert.Equal("1078.00", Field(cPage, "Txt_VARIABLE_AR_CR_AMT"));
+            Assert.Equal("AR0001|4|78.00|DEMO|50|1", Sql("SELECT CONCAT_WS('|', AR_NO, SERIAL_NO, AR_DET_AMT, ZADD_USER, ZSECURITY_RIGHT,"
+                + " ZADD_DATE IS NOT NULL) FROM ARVDTLM WHERE AR_DT = 'D00000000006' AND AR_RMKS = 'Freight'"));
+            Assert.Equal(4, Grid(cPage).Length);
+        }
+
+        [Fact]
+        public void UpdateChangesTheLineAndItsLocalAmount()
+        {
+            string cPage = Post(Page(""), "EDIT", "UPDATE");
+            Assert.Equal("UPDATE", Field(cPage, "ZZVIEW_STATUS_CODE"));
+            cPage = Post(Post(cPage, "REFRESH", "UPDATE", "Txt_ARVDTLM_CCY_CODE=EUR"), "SAVE", "VIEW", "Txt_ARVDTLM_AR_CCY_AMT=100");
+            Assert.Equal("", Messages(cPage));
+            Assert.Equal("EUR|845.00|DEMO", Sql("SELECT CONCAT_WS('|', CCY_CODE, AR_DET_AMT, ZCHG_USER) FROM ARVDTLM WHERE AR_DT = 'D00000000001'"));
+        }
+
+        [Fact]
+        public void DeleteRemovesTheLineAndShowsTheNext()
+        {
+            string cPage = Post(Page(""), "DELETE", "VIEW");
+            Assert.Equal("0", Sql("SELECT COUNT(*) FROM ARVDTLM WHERE AR_DT = 'D00000000001'"));
+            Assert.Equal("D00000000002", Field(cPage, "Txt_ARVDTLM_AR_DT"));
+            Assert.Equal("0.00", Field(cPage, "Txt_VARIABLE_AR_DR_AMT"));
+        }
+
+        [Fact]
+        public void UserDefinedActionReachesThePanel()
+        {
+            string cPage = Post(Page(""), "APPROVE;X", "VIEW", "Txt_ARVDTLM_AR_RMKS=kept");
+            Assert.Equal("", Messages(cPage));
+            Assert.Equal("VIEW", Field(cPage, "ZZVIEW_STATUS_CODE"));
+            Assert.Equal("kept", Field(cPage, "Txt_ARVDTLM_AR_RMKS"));
+        }
+    }
+}
