@@ -1,3 +1,11 @@
+using System;
+using System.Linq;
+using System.Text;
+using Dot.StreamObject;
+using Ixlelin.Framework;
+using Ixlelin.Framework.Business;
+using Ixlelin.Framework.Util;
+using Ixlelin.UserPanel;
 using Xunit;
 
 namespace Ixlelin.Tests
@@ -8,7 +16,7 @@ namespace Ixlelin.Tests
         [Fact]
         public void OpenShowsTheFirstLineOfTheHeaderVoucherWithItsTotalsAndGrid()
         {
-            string cPage = Page("");
+            string cPage = Page(OPEN);
             Assert.Equal("D00000000001", Field(cPage, "Txt_ARVDTLM_AR_DT"));
             Assert.Equal("Trade debtors", Field(cPage, "Txt_VARIABLE_ACC_NAME01"));
             Assert.Equal("1000.00", Field(cPage, "Txt_VARIABLE_AR_DR_AMT"));
@@ -23,7 +31,7 @@ namespace Ixlelin.Tests
         [Fact]
         public void BrowseMovesThroughTheVoucherLinesAndSaysWhereTheyEnd()
         {
-            string cPage = Post(Page(""), "NEXT", "VIEW");
+            string cPage = Post(Page(OPEN), "NEXT", "VIEW");
             Assert.Equal("D00000000002", Field(cPage, "Txt_ARVDTLM_AR_DT"));
             Assert.Equal("D00000000001", Field(Post(cPage, "PREV", "VIEW"), "Txt_ARVDTLM_AR_DT"));
             cPage = Post(cPage, "LAST", "VIEW");
@@ -40,11 +48,11 @@ namespace Ixlelin.Tests
         [Fact]
         public void LookupFindsALineByAnyColumnOrByTheChosenOneAndFiltersTheGrid()
         {
-            string cPage = Post(Page(""), "LOOKUP", "VIEW", "Txt_Quick_Data=Sales");
+            string cPage = Post(Page(OPEN), "LOOKUP", "VIEW", "Txt_Quick_Data=Sales");
             Assert.Equal("D00000000002", Field(cPage, "Txt_ARVDTLM_AR_DT"));
             Assert.Equal(new[] { "D00000000002" }, Grid(cPage));
             Sql("UPDATE ZZSETTINGM SET SETTING_VALUE = 'NO' WHERE SETTING_CODE = 'ZZLOOKUP_ANY_COLUMN'");
-            cPage = Post(Page(""), "LOOKUP", "VIEW", "Txt_Quick_Field=ARVDTLM.ACC_CODE", "Txt_Quick_Data=2200");
+            cPage = Post(Page(OPEN), "LOOKUP", "VIEW", "Txt_Quick_Field=ARVDTLM.ACC_CODE", "Txt_Quick_Data=2200");
             Assert.Contains("<option value=\"ARVDTLM.ACC_CODE\" selected>Account</option>", cPage);
             Assert.Equal("D00000000003", Field(cPage, "Txt_ARVDTLM_AR_DT"));
             Assert.Equal(new[] { "D00000000003" }, Grid(cPage));
@@ -53,7 +61,7 @@ namespace Ixlelin.Tests
         [Fact]
         public void PickupShowsTheLineOfTheClickedGridRow()
         {
-            string cPage = Page("");
+            string cPage = Page(OPEN);
             string cKey = System.Text.RegularExpressions.Regex.Match(cPage, "ZZPost\\('PICKUP','VIEW','([^']*)'\\)\"><td>D00000000003").Groups[1].Value;
             cPage = Post(cPage, "PICKUP", "VIEW", "ZZEventOpts=" + cKey);
             Assert.Equal("D00000000003", Field(cPage, "Txt_ARVDTLM_AR_DT"));
@@ -63,7 +71,7 @@ namespace Ixlelin.Tests
         [Fact]
         public void NewLineTakesTheDefaultsAndRefreshFillsRateAccountNameAndSign()
         {
-            string cPage = Post(Page(""), "NEW", "ADDNEW", "Txt_ARVDTLM_CCY_CODE=", "Txt_ARVDTLM_XCHG_RATE=", "Txt_ARVDTLM_ACC_CODE=",
+            string cPage = Post(Page(OPEN), "NEW", "ADDNEW", "Txt_ARVDTLM_CCY_CODE=", "Txt_ARVDTLM_XCHG_RATE=", "Txt_ARVDTLM_ACC_CODE=",
                 "Txt_ARVDTLM_SIGN_CODE=", "Txt_ARVDTLM_AR_CCY_AMT=", "Txt_ARVDTLM_AR_RMKS=");
             Assert.Equal("ADDNEW", Field(cPage, "ZZVIEW_STATUS_CODE"));
             Assert.Equal("HKD", Field(cPage, "Txt_ARVDTLM_CCY_CODE"));
@@ -80,7 +88,7 @@ namespace Ixlelin.Tests
         [Fact]
         public void AddNewSavesTheLineUnderTheNextSerialWithAmountsAndStamps()
         {
-            string cPage = Post(Page(""), "NEW", "ADDNEW", "Txt_ARVDTLM_CCY_CODE=USD", "Txt_ARVDTLM_ACC_CODE=4000", "Txt_ARVDTLM_SIGN_CODE=C",
+            string cPage = Post(Page(OPEN), "NEW", "ADDNEW", "Txt_ARVDTLM_CCY_CODE=USD", "Txt_ARVDTLM_ACC_CODE=4000", "Txt_ARVDTLM_SIGN_CODE=C",
                 "Txt_ARVDTLM_AR_CCY_AMT=", "Txt_ARVDTLM_AR_RMKS=");
             cPage = Post(cPage, "SAVE", "VIEW", "Txt_ARVDTLM_AR_CCY_AMT=10", "Txt_ARVDTLM_AR_RMKS=Freight");
             Assert.Equal("", Messages(cPage));
@@ -94,7 +102,7 @@ namespace Ixlelin.Tests
         [Fact]
         public void UpdateChangesTheLineAndItsLocalAmount()
         {
-            string cPage = Post(Page(""), "EDIT", "UPDATE");
+            string cPage = Post(Page(OPEN), "EDIT", "UPDATE");
             Assert.Equal("UPDATE", Field(cPage, "ZZVIEW_STATUS_CODE"));
             cPage = Post(Post(cPage, "REFRESH", "UPDATE", "Txt_ARVDTLM_CCY_CODE=EUR"), "SAVE", "VIEW", "Txt_ARVDTLM_AR_CCY_AMT=100");
             Assert.Equal("", Messages(cPage));
@@ -104,7 +112,7 @@ namespace Ixlelin.Tests
         [Fact]
         public void DeleteRemovesTheLineAndShowsTheNext()
         {
-            string cPage = Post(Page(""), "DELETE", "VIEW");
+            string cPage = Post(Page(OPEN), "DELETE", "VIEW");
             Assert.Equal("0", Sql("SELECT COUNT(*) FROM ARVDTLM WHERE AR_DT = 'D00000000001'"));
             Assert.Equal("D00000000002", Field(cPage, "Txt_ARVDTLM_AR_DT"));
             Assert.Equal("0.00", Field(cPage, "Txt_VARIABLE_AR_DR_AMT"));
@@ -113,10 +121,33 @@ namespace Ixlelin.Tests
         [Fact]
         public void UserDefinedActionReachesThePanel()
         {
-            string cPage = Post(Page(""), "APPROVE;X", "VIEW", "Txt_ARVDTLM_AR_RMKS=kept");
+            string cPage = Post(Page(OPEN), "APPROVE;X", "VIEW", "Txt_ARVDTLM_AR_RMKS=kept");
             Assert.Equal("", Messages(cPage));
             Assert.Equal("VIEW", Field(cPage, "ZZVIEW_STATUS_CODE"));
             Assert.Equal("kept", Field(cPage, "Txt_ARVDTLM_AR_RMKS"));
+        }
+
+        [Fact]
+        public void SearchFillsAGridWithTheFilteredLinesAndTheirKeys()
+        {
+            Assert.Equal("D00000000001 D00000000002 | D00000000002 D00000000003 " + Convert.ToBase64String(Encoding.UTF8.GetBytes("AR_DT=D00000000003")),
+                Call(() =>
+                {
+                    UID02205BM objLogic = new UID02205BM();
+                    objLogic.Trans = new StreamContext(ZZGeneral.DbName());
+                    objLogic.ZZLOGON_ID = "DEMO";
+                    objLogic.Initialize();
+                    XEventArgs objArgs = new XEventArgs();
+                    objArgs.Top = 1;
+                    objArgs.Data["T1"] = "ARVDTLM.AR_NO";
+                    objArgs.Data["V1"] = "AR0001";
+                    string cFirst = string.Join(" ", objLogic.Search(objArgs, new UID02205BE()).Wxf.Rows.Select(x => x["ARVDTLM.AR_DT"]));
+                    objArgs.Top = 5;
+                    objArgs.Data["T2"] = "ARVDTLM.AR_RMKS";
+                    objArgs.Data["V2"] = "a";
+                    Wxf objWxf = objLogic.Search(objArgs, new UID02205BE()).Wxf;
+                    return cFirst + " | " + string.Join(" ", objWxf.Rows.Select(x => x["ARVDTLM.AR_DT"])) + " " + objWxf.Rows.Last()["PK_DATA"];
+                }));
         }
     }
 }

@@ -65,10 +65,12 @@ namespace Ixlelin.Tests
             return HOST.Call(objCode);
         }
 
-        // the page for the posted query string, opened by DEMO on voucher AR0001 unless it says otherwise
+        // the first request of the page: DEMO's live block and the header's voucher, as the header panel hands them over
+        protected const string OPEN = "ZZLiveBlock=DEMO&UID02205A.XAR_NO=AR0001";
+
         protected static string Page(string cQuery)
         {
-            return HOST.Run(cQuery + "&ZZLiveBlock=DEMO&UID02205A.XAR_NO=AR0001");
+            return HOST.Run(cQuery);
         }
 
         // posts the page's fields back as a browser does, with an event, the status it leads to and changed values
