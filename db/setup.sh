@@ -12,6 +12,7 @@ fi
 mysql -uroot <<SQL
 CREATE DATABASE IF NOT EXISTS ixlelin;
 CREATE USER IF NOT EXISTS 'ixlelin'@'127.0.0.1' IDENTIFIED BY 'ixlelin';
-GRANT ALL ON ixlelin.* TO 'ixlelin'@'127.0.0.1';
+CREATE USER IF NOT EXISTS 'ixlelin'@'localhost' IDENTIFIED BY 'ixlelin';
+GRANT ALL ON ixlelin.* TO 'ixlelin'@'127.0.0.1', 'ixlelin'@'localhost';
 SQL
 cat db/schema.sql db/data.sql stubs/signin.sql | mysql -uroot ixlelin
