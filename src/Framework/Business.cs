@@ -193,8 +193,8 @@ namespace Ixlelin.Framework.Business
     public class Wxf
     {
         private Dictionary<string, object> _Row;
-        internal List<AttributeMapping> Columns = new List<AttributeMapping>();
-        internal List<Dictionary<string, object>> Rows = new List<Dictionary<string, object>>();
+        public List<AttributeMapping> Columns = new List<AttributeMapping>();
+        public List<Dictionary<string, object>> Rows = new List<Dictionary<string, object>>();
         public string PK_DATA = "";
 
         public void XDeclareStart()
