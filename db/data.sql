@@ -22,8 +22,7 @@ INSERT INTO ZZUSQLM VALUES
         'ARVDTLM', 'ARVDTLM.AR_DT'),
     ('QDD02205B', 'ARVDTLM.AR_RMKS', 'ARVDTLM', 'ARVDTLM.AR_RMKS'),
     ('UGET0083A', 'CCYRTBM.CCY_CODE;CCYRTBM.XCHG_RATE', 'CCYRTBM', 'CCYRTBM.CCY_CODE'),
-    ('UGET0101A', 'ACCDTBM.ACC_CODE;ACCDTBM.ACC_NAME01', 'ACCDTBM', 'ACCDTBM.ACC_CODE'),
-    ('UGET0084A', 'ACCDTBM.ACC_CODE;ACCDTBM.ACC_NAME01;ACCDTBM.SIGN_CODE', 'ACCDTBM', 'ACCDTBM.ACC_CODE');
+    ('UGET0101A', 'ACCDTBM.ACC_CODE;ACCDTBM.ACC_NAME01', 'ACCDTBM', 'ACCDTBM.ACC_CODE');
 
 INSERT INTO ZZBTNSM (BTNS_CODE, BTN_CODE, ORDINAL, CAPTION, EVENT_CODE, EVENT_STATUS, STATUS_CODE, DATA_CODE) VALUES
     ('BASIC', 'FIRST', 1, 'First', 'FIRST', 'VIEW', 'VIEW', ''),
@@ -59,4 +58,4 @@ INSERT INTO ZZCAPTIONM VALUES ('UID02205B', 'lbl_UID02205B', 'Voucher lines'),
     ('UID02205B', 'DataEOF', 'this is the last line'), ('UID02205B', 'DataBOF', 'this is the first line'),
     ('UID02205B', 'DataBlank', 'there are no lines'), ('UID02205B', 'NotAccessRight', 'you have no right to see it'),
     ('UID02205B', 'NotAddnewRight', 'you have no right to add'), ('UID02205B', 'NotUpdateRight', 'you have no right to change'),
-    ('UID02205B', 'NotDeleteRight', 'you have no right to delete');
+    ('UID02205B', 'NotDeleteRight', 'you have no right to delete'), ('UID02205B', 'SystemError', 'could not be done');

@@ -51,6 +51,10 @@ namespace Ixlelin.Tests
             string cPage = Post(Page(OPEN), "LOOKUP", "VIEW", "Txt_Quick_Data=Sales");
             Assert.Equal("D00000000002", Field(cPage, "Txt_ARVDTLM_AR_DT"));
             Assert.Equal(new[] { "D00000000002" }, Grid(cPage));
+            Sql("UPDATE ARVDTLM SET AR_RMKS = 'C:\\\\docs' WHERE AR_DT = 'D00000000003'");
+            cPage = Post(Page(OPEN), "LOOKUP", "VIEW", "Txt_Quick_Data=C:\\docs");
+            Assert.Equal("D00000000003", Field(cPage, "Txt_ARVDTLM_AR_DT"));
+            Assert.Equal(new[] { "D00000000003" }, Grid(cPage));
             Sql("UPDATE ZZSETTINGM SET SETTING_VALUE = 'NO' WHERE SETTING_CODE = 'ZZLOOKUP_ANY_COLUMN'");
             cPage = Post(Page(OPEN), "LOOKUP", "VIEW", "Txt_Quick_Field=ARVDTLM.ACC_CODE", "Txt_Quick_Data=2200");
             Assert.Contains("<option value=\"ARVDTLM.ACC_CODE\" selected>Account</option>", cPage);
@@ -77,6 +81,8 @@ namespace Ixlelin.Tests
             Assert.Equal("HKD", Field(cPage, "Txt_ARVDTLM_CCY_CODE"));
             Assert.Equal("1.00000", Field(cPage, "Txt_ARVDTLM_XCHG_RATE"));
             Assert.Contains("name=\"Txt_ARVDTLM_CCY_CODE\" data-st=\"ADDNEW,UPDATE\" onblur=\"RefreshData(", cPage);
+            // the account field refreshes by its own lookup
+            Assert.Contains("onblur=\"RefreshData(&#39;UGET0101A&#39;,&#39;VIEW&#39;,&#39;Txt_ARVDTLM_ACC_CODE", cPage);
             cPage = Post(cPage, "REFRESH", "ADDNEW", "Txt_ARVDTLM_CCY_CODE=USD", "Txt_ARVDTLM_ACC_CODE=4000");
             Assert.Equal("USD", Field(cPage, "Txt_ARVDTLM_CCY_CODE"));
             Assert.Equal("7.80000", Field(cPage, "Txt_ARVDTLM_XCHG_RATE"));
@@ -102,11 +108,16 @@ namespace Ixlelin.Tests
         [Fact]
         public void UpdateChangesTheLineAndItsLocalAmount()
         {
+            // the line is in reach by the user's codes for the lines, whatever those for the accounts
+            Sql("UPDATE ZZDATAAUTH SET SECURITY_CODE1 = 'HK' WHERE LOGON_ID = 'DEMO'; UPDATE ARVDTLM SET ZSECURITY_CODE1 = 'HK';"
+                + " INSERT INTO ZZDATAAUTH (LOGON_ID, TABLE_NAME, SECURITY_CODE1) VALUES ('DEMO', 'ACCDTBM', 'AC')");
             string cPage = Post(Page(OPEN), "EDIT", "UPDATE");
             Assert.Equal("UPDATE", Field(cPage, "ZZVIEW_STATUS_CODE"));
-            cPage = Post(Post(cPage, "REFRESH", "UPDATE", "Txt_ARVDTLM_CCY_CODE=EUR"), "SAVE", "VIEW", "Txt_ARVDTLM_AR_CCY_AMT=100");
+            cPage = Post(Post(cPage, "REFRESH", "UPDATE", "Txt_ARVDTLM_CCY_CODE=EUR"), "SAVE", "VIEW", "Txt_ARVDTLM_AR_CCY_AMT=100",
+                "Txt_ARVDTLM_AR_RMKS=C:\\docs");
             Assert.Equal("", Messages(cPage));
-            Assert.Equal("EUR|845.00|DEMO", Sql("SELECT CONCAT_WS('|', CCY_CODE, AR_DET_AMT, ZCHG_USER) FROM ARVDTLM WHERE AR_DT = 'D00000000001'"));
+            Assert.Equal("EUR|845.00|DEMO|C:\\docs", Sql("SELECT CONCAT_WS('|', CCY_CODE, AR_DET_AMT, ZCHG_USER, AR_RMKS) FROM ARVDTLM"
+                + " WHERE AR_DT = 'D00000000001'"));
         }
 
         [Fact]
@@ -116,6 +127,9 @@ namespace Ixlelin.Tests
             Assert.Equal("0", Sql("SELECT COUNT(*) FROM ARVDTLM WHERE AR_DT = 'D00000000001'"));
             Assert.Equal("D00000000002", Field(cPage, "Txt_ARVDTLM_AR_DT"));
             Assert.Equal("0.00", Field(cPage, "Txt_VARIABLE_AR_DR_AMT"));
+            Sql("DROP TABLE ZZSTATUSCHK");
+            Assert.Equal("Voucher lines: could not be done", Messages(Post(cPage, "DELETE", "VIEW")));
+            Assert.Equal("1", Sql("SELECT COUNT(*) FROM ARVDTLM WHERE AR_DT = 'D00000000002'"));
         }
 
         [Fact]
@@ -130,7 +144,9 @@ namespace Ixlelin.Tests
         [Fact]
         public void SearchFillsAGridWithTheFilteredLinesAndTheirKeys()
         {
-            Assert.Equal("D00000000001 D00000000002 | D00000000002 D00000000003 " + Convert.ToBase64String(Encoding.UTF8.GetBytes("AR_DT=D00000000003")),
+            Sql("INSERT INTO ARVDTLM (AR_DT, AR_NO, SERIAL_NO) SELECT CONCAT('E', LPAD(seq, 11, '0')), 'AR0001', seq FROM seq_4_to_20");
+            Assert.Equal("D00000000001 D00000000002 | D00000000002 D00000000003 " + Convert.ToBase64String(Encoding.UTF8.GetBytes("AR_DT=D00000000003"))
+                + " | 13",
                 Call(() =>
                 {
                     UID02205BM objLogic = new UID02205BM();
@@ -146,7 +162,10 @@ namespace Ixlelin.Tests
                     objArgs.Data["T2"] = "ARVDTLM.AR_RMKS";
                     objArgs.Data["V2"] = "a";
                     Wxf objWxf = objLogic.Search(objArgs, new UID02205BE()).Wxf;
-                    return cFirst + " | " + string.Join(" ", objWxf.Rows.Select(x => x["ARVDTLM.AR_DT"])) + " " + objWxf.Rows.Last()["PK_DATA"];
+                    // a page larger than ten rows, and one more that tells of more rows
+                    int nRows = objLogic.Search(new XEventArgs { Top = 12 }, new UID02205BE()).Wxf.Rows.Count;
+                    return cFirst + " | " + string.Join(" ", objWxf.Rows.Select(x => x["ARVDTLM.AR_DT"])) + " " + objWxf.Rows.Last()["PK_DATA"]
+                        + " | " + nRows;
                 }));
         }
     }

@@ -64,6 +64,7 @@ namespace Ixlelin.Framework.Business
 
         public void AccessCondition(Condition objCondition)
         {
+            DataAccessRight();
             for (int i = 1; i <= 6; i++)
             {
                 string cCode = ACCESS_AUTH.getValue("SECURITY_CODE" + i);
@@ -148,11 +149,14 @@ namespace Ixlelin.Framework.Business
         internal string OrderBy = "";
         internal int Restrict;
         public List<AttributeMapping> AttributeMappings = new List<AttributeMapping>();
+        public List<object> Parameters = new List<object>();
         public string SQLStatement = "";
 
-        private static string Quote(string cValue)
+        // the value goes with the statement as a parameter
+        private string Parameter(string cValue)
         {
-            return "'" + cValue.Replace("'", "''") + "'";
+            Parameters.Add(cValue);
+            return "@p" + (Parameters.Count - 1);
         }
 
         // cKind "": the column contains the value; ZZLOOKUP_ANY_COLUMN: any column of the ';'-list does
@@ -161,13 +165,13 @@ namespace Ixlelin.Framework.Business
             string[] cNames = (cKind == "ZZLOOKUP_ANY_COLUMN" ? cColumns.Split(';') : new[] { cColumns }).Where(x => x != "").ToArray();
             if (cValue != "" && cNames.Length > 0)
             {
-                _Where.Add("(" + string.Join(" OR ", cNames.Select(x => x + " LIKE " + Quote("%" + cValue + "%"))) + ")");
+                _Where.Add("(" + string.Join(" OR ", cNames.Select(x => x + " LIKE " + Parameter("%" + cValue.Replace("\\", "\\\\") + "%"))) + ")");
             }
         }
 
         internal void AddSimpleWhereClause(string cTable, string cColumn, string cValue)
         {
-            _Where.Add(cTable + "." + cColumn + " = " + Quote(cValue));
+            _Where.Add(cTable + "." + cColumn + " = " + Parameter(cValue));
         }
 
         public void Make()

@@ -294,6 +294,7 @@ namespace Ixlelin.Framework.UI
             objZZQLite.Make();
             QueryRows objRows = new QueryRows(Trans);
             objRows.CommandText = objZZQLite.SQLStatement;
+            objRows.Parameters = objZZQLite.Parameters;
             objRows.Open();
             ZZCOLUMN objColumn = new ZZCOLUMN();
             objColumn.Trans = Trans;

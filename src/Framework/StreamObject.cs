@@ -20,7 +20,9 @@ namespace Dot.StreamObject
 
         public StreamContext(string cDbName)
         {
-            _ConnectionString = ConfigurationManager.ConnectionStrings[cDbName].ConnectionString;
+            // the driver sends parameter values for the NO_BACKSLASH_ESCAPES mode that each connection sets
+            _ConnectionString = new MySqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings[cDbName].ConnectionString)
+                { NoBackslashEscapes = true }.ConnectionString;
         }
 
         internal List<object[]> Rows(string cSQL, IList<object> objValues, out string[] cNames)
@@ -262,10 +264,10 @@ namespace Dot.StreamObject
             Add(cColumn + " < {0}", objValue);
         }
 
-        // the column contains the value; an empty column name adds nothing
+        // the column contains the value, a backslash in it as itself; an empty column name adds nothing
         public void Expression(string cColumn, string cValue)
         {
-            if (cColumn != "") Add(cColumn + " LIKE {0}", "%" + cValue + "%");
+            if (cColumn != "") Add(cColumn + " LIKE {0}", "%" + cValue.Replace("\\", "\\\\") + "%");
         }
 
         public Condition NewCondition()
@@ -296,6 +298,7 @@ namespace Dot.StreamObject
         private string[] _Names;
         private int _Index;
         public string CommandText = "";
+        public List<object> Parameters = new List<object>();
         public int Top;
 
         public QueryRows(StreamContext objTrans)
@@ -305,7 +308,7 @@ namespace Dot.StreamObject
 
         public void Open()
         {
-            _Rows = _Trans.Rows(CommandText, new object[0], out _Names);
+            _Rows = _Trans.Rows(CommandText, Parameters, out _Names);
             if (Top > 0 && _Rows.Count > Top) _Rows.RemoveRange(Top, _Rows.Count - Top);
             _Index = 0;
         }

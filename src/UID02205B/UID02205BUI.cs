@@ -63,7 +63,7 @@ namespace Ixlelin.UserPanel
                     _XEventArgs.Data["LOOKUP_DATA"] = _UID02205BV.ZZLookup;
                     _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "AR_DT";
                     _UID02205BV.ZZPanels["UID02205B", "lookup"] = _UID02205BV.ZZLookup;
-                    _UID02205BV.ZZPanels["UID02205B", "column"] = _UID02205BV.ZZLookup;
+                    _UID02205BV.ZZPanels["UID02205B", "column"] = _UID02205BV.ZZWebOption;
                 }
             }
 
@@ -227,6 +227,7 @@ namespace Ixlelin.UserPanel
             }
             catch (Exception ex)
             {
+                this._UID02205BV.Exceptions.Add(new LogisticException("UID02205B", "SystemError", ""));
                 ZZTrace.Error(ZFILE_NAME, ex);
                 try { base.Trans.RollBack(); }catch (Exception) { }
             }

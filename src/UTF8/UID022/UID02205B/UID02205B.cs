@@ -301,7 +301,7 @@ namespace Ixlelin.UserPanel {
 			objARVDTLM_ACC_CODEBrw.Data_Viewer = "";
 			objARVDTLM_ACC_CODEBrw.ACTIVE_FIELD = "ACCDTBM.ACC_CODE";
 			objARVDTLM_ACC_CODE.OnBlurEvents = "RefreshData('UGET0101A','XREF','Txt_ARVDTLM_ACC_CODE');";
-			objARVDTLM_ACC_CODE.OnBlurEvents = "RefreshData('UGET0084A','VIEW','Txt_ARVDTLM_ACC_CODE');";
+			objARVDTLM_ACC_CODE.OnBlurEvents = "RefreshData('UGET0101A','VIEW','Txt_ARVDTLM_ACC_CODE');";
 			objARVDTLM_ACC_CODE.UGET_CODE = "UGET0101A";
 			objVARIABLE_ACC_NAME01.Name = "Txt_VARIABLE_ACC_NAME01";
 			objVARIABLE_ACC_NAME01.OnBlurEvents = "";

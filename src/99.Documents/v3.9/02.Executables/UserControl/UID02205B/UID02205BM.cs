@@ -342,7 +342,8 @@ namespace Ixlelin.UserPanel
             oZZQLite.Make();
             QueryRows oQueryRows = new QueryRows(this.Trans);
             oQueryRows.CommandText = oZZQLite.SQLStatement;
-            oQueryRows.Top = 10;
+            oQueryRows.Parameters = oZZQLite.Parameters;
+            oQueryRows.Top = oZZSQLStatement.Restrict;
             oQueryRows.Open();
             Wxf oWxf = new Wxf();
             oWxf.XDeclareStart();
@@ -851,6 +852,7 @@ namespace Ixlelin.UserPanel
             this.objRetrieveEntity = new CriteriaRetrieve(typeof(ARVDTLMEntity));
             this.objCondition = this.objRetrieveEntity.NewCondition();
             this.objCondition.Equals("AR_DT", _Entity.AR_DT);
+            _DataPermission.TABLE_NAME = "ARVDTLM";
             _DataPermission.UpdateCondition(this.objCondition);
 
             EntityObject __objEntityObject = base.Trans.RetrieveEntity(this.objRetrieveEntity);
