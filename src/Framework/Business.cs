@@ -64,7 +64,7 @@ namespace Ixlelin.Framework.Business
 
         public void AccessCondition(Condition objCondition)
         {
-            DataAccessRight();
+            if (ACCESS_AUTH.getValue("TABLE_NAME") != TABLE_NAME) DataAccessRight();
             for (int i = 1; i <= 6; i++)
             {
                 string cCode = ACCESS_AUTH.getValue("SECURITY_CODE" + i);
@@ -165,7 +165,7 @@ namespace Ixlelin.Framework.Business
             string[] cNames = (cKind == "ZZLOOKUP_ANY_COLUMN" ? cColumns.Split(';') : new[] { cColumns }).Where(x => x != "").ToArray();
             if (cValue != "" && cNames.Length > 0)
             {
-                _Where.Add("(" + string.Join(" OR ", cNames.Select(x => x + " LIKE " + Parameter("%" + cValue.Replace("\\", "\\\\") + "%"))) + ")");
+                _Where.Add("(" + string.Join(" OR ", cNames.Select(x => x + " LIKE " + Parameter(Condition.LikeContains(cValue)))) + ")");
             }
         }
 

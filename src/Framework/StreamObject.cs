@@ -264,10 +264,16 @@ namespace Dot.StreamObject
             Add(cColumn + " < {0}", objValue);
         }
 
-        // the column contains the value, a backslash in it as itself; an empty column name adds nothing
+        // the column contains the value; an empty column name adds nothing
         public void Expression(string cColumn, string cValue)
         {
-            if (cColumn != "") Add(cColumn + " LIKE {0}", "%" + cValue.Replace("\\", "\\\\") + "%");
+            if (cColumn != "") Add(cColumn + " LIKE {0}", LikeContains(cValue));
+        }
+
+        // the LIKE pattern that any text containing the value matches: a backslash in it stands for itself
+        internal static string LikeContains(string cValue)
+        {
+            return "%" + cValue.Replace("\\", "\\\\") + "%";
         }
 
         public Condition NewCondition()
