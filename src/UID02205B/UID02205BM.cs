@@ -348,10 +348,8 @@ namespace Ixlelin.UserPanel
             Wxf oWxf = new Wxf();
             oWxf.XDeclareStart();
 
-            AttributeMapping oAttributeMapping;
-            foreach (AttributeMapping x in oZZQLite.AttributeMappings)
+            foreach (AttributeMapping oAttributeMapping in oZZQLite.AttributeMappings)
             {
-                oAttributeMapping = (AttributeMapping)x;
                 oWxf.XDeclare(oAttributeMapping);
             }
             oWxf.XDeclareFinal();
@@ -366,9 +364,8 @@ namespace Ixlelin.UserPanel
                 tsPK_DATA = "";
                 oWxf.AddNew();
                 int i = 0;
-                foreach (AttributeMapping x in oZZQLite.AttributeMappings)
+                foreach (AttributeMapping oAttributeMapping in oZZQLite.AttributeMappings)
                 {
-                    oAttributeMapping = (AttributeMapping)x;
                     Object obj = oQueryRows[i];
                     oWxf[oAttributeMapping.Name] = obj;
                     oZZCOLUMN.getDefault(oAttributeMapping.TableName,
@@ -550,8 +547,7 @@ namespace Ixlelin.UserPanel
             }
             else
             {
-                ARVDTLMEntity objARVDTLM;
-                objARVDTLM = (ARVDTLMEntity)objEntityContainer[0];
+                ARVDTLMEntity objARVDTLM = objEntityContainer[0];
 
                 //START
                 ZZTrace.IXLELIN_DEBUG_LOG = true;
