@@ -98,8 +98,8 @@ namespace Ixlelin.UserPanel
                 _Entity.Exceptions.Add(new LogisticException("ACC_CODE", "DataMiss", "" ));
             }
 
-            String IXLELIN_SIGN_CODE_CAPTION = "{D,C}";
-            if (IXLELIN_SIGN_CODE_CAPTION.IndexOf(_Entity.SIGN_CODE) < 0)
+            String tsSignCodes = "{D,C}";
+            if (tsSignCodes.IndexOf(_Entity.SIGN_CODE) < 0)
             {
                 _Entity.Exceptions.Add(new LogisticException("SIGN_CODE", "InvalidData", _Entity.SIGN_CODE ));
             }
@@ -463,11 +463,11 @@ namespace Ixlelin.UserPanel
                     tsColumnName = tsColumnName + ";";
 
 
-                    String[] arrUDEF_CODE = tsColumnName.Split(';');
+                    String[] arrColumnNames = tsColumnName.Split(';');
                     
-                    for (int i = 0; i < arrUDEF_CODE.Length; i++)
+                    for (int i = 0; i < arrColumnNames.Length; i++)
                     {
-                        tsItemCode = arrUDEF_CODE[i];
+                        tsItemCode = arrColumnNames[i];
                         if (!IsColumnIdentifier(tsItemCode))
                         {
                             _Entity.Exceptions.Add(new LogisticException("LOOKUP_COLUMN_NAME", "InvalidData", tsItemCode));
@@ -510,35 +510,35 @@ namespace Ixlelin.UserPanel
             {
                 this.objCondition.Equals("AR_NO", _Entity.AR_NO);
             }
-            List<ARVDTLMEntity> objEntityContainer = base.Trans.RetrieveEntitys<ARVDTLMEntity>(objDetailRetrieve);
-            ZZTrace.Debug(ZFILE_NAME, "...123456...[" + objEntityContainer.Count);
-            if (objEntityContainer.Count == 0 && objEventArgs.UDEF_CODE == "NEXT")
+            List<ARVDTLMEntity> objDetailContainer = base.Trans.RetrieveEntitys<ARVDTLMEntity>(objDetailRetrieve);
+            ZZTrace.Debug(ZFILE_NAME, "...123456...[" + objDetailContainer.Count);
+            if (objDetailContainer.Count == 0 && objEventArgs.UDEF_CODE == "NEXT")
             {
                 _Entity.Exceptions.Add(new LogisticException("AR_DT", "DataEOF", "DataEOF" ));
                 return _Entity;
             }
-            else if (objEntityContainer.Count == 0 && objEventArgs.UDEF_CODE == "PREV")
+            else if (objDetailContainer.Count == 0 && objEventArgs.UDEF_CODE == "PREV")
             {
                 _Entity.Exceptions.Add(new LogisticException("AR_DT", "DataBOF", "DataBOF" ));
                 return _Entity;
             }
-            else if (objEntityContainer.Count == 0 && (objEventArgs.UDEF_CODE == "FIRST"
+            else if (objDetailContainer.Count == 0 && (objEventArgs.UDEF_CODE == "FIRST"
                            || objEventArgs.UDEF_CODE == "LAST"))
             {
                 _Entity.Exceptions.Add(new LogisticException("AR_DT", "DataBlank", "DataBlank" ));
                 return _Entity;
             }
-            else if (objEntityContainer.Count == 0
+            else if (objDetailContainer.Count == 0
                      && (objEventArgs.UDEF_CODE == "LOOKUP"))
             {
                 //Data Not Found if is lookup.
             }
-            else if (objEntityContainer.Count == 0
+            else if (objDetailContainer.Count == 0
                          && (objEventArgs.UDEF_CODE == "ACTIVETAB"))
             {
                 //pass
             }
-            else if (objEntityContainer.Count == 0)
+            else if (objDetailContainer.Count == 0)
             {
                 if (objEventArgs.UDEF_CODE == "CANCEL")
                 {
@@ -547,7 +547,7 @@ namespace Ixlelin.UserPanel
             }
             else
             {
-                ARVDTLMEntity objARVDTLM = objEntityContainer[0];
+                ARVDTLMEntity objARVDTLM = objDetailContainer[0];
 
                 //START
                 ZZTrace.IXLELIN_DEBUG_LOG = true;
@@ -1061,7 +1061,7 @@ namespace Ixlelin.UserPanel
             return _Entity;
         }
 
-        public UID02205BE UserDefine(XEventArgs cMethod, UID02205BE _Entity)
+        public UID02205BE UserDefine(XEventArgs objEventArgs, UID02205BE _Entity)
         {
             return _Entity;
         }
