@@ -242,7 +242,6 @@ namespace Ixlelin.UserPanel
         {
             _UID02205BV.OnInit(objHttpContext);
             base.DbName = _UID02205BV.DbName;
-            base.DbName = _UID02205BV.DbName;
             base.ZZEventArgs = _UID02205BV.ZZEventArgs;
             base.ZZVIEW_STATUS_CODE = _UID02205BV.ZZVIEW_STATUS_CODE;
             this._UID02205BM.ZZLOGON_ID = this._UID02205BV.ZZLOGON_ID;
